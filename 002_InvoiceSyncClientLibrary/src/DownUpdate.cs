@@ -75,7 +75,7 @@ namespace InvoiceSync.Client.Library
                          }
 
                     }
-                    string sPath = Application.StartupPath + "\\InvoiceSync.UpdateApp.exe";
+                    string sPath = System.Windows.Forms.Application.StartupPath + "\\InvoiceSync.UpdateApp.exe";
                     if (File.Exists(sPath))
                     {
                         Process.Start(sPath);

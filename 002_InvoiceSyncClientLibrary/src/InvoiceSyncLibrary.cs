@@ -5,6 +5,7 @@ using InvoiceSync.Common.Library;
 using InvoiceSync.Core.Logging;
 using InvoiceSync.Core.RestService;
 using InvoiceSync.Core.Security;
+using InvoiceSync.Core.Utilites;
 using InvoiceSync.Domain.Enum;
 using Newtonsoft.Json;
 using System;

@@ -6,6 +6,7 @@ using InvoiceSync.Domain.Repositories;
 using InvoiceSync.Domain.Entities;
 using InvoiceSync.Application.DataObjects;
 using InvoiceSync.Application.Conversion;
+using InvoiceSync.Infrastructure;
 
 namespace InvoiceSync.Application.Implementations
 {

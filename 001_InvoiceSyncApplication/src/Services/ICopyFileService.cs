@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using InvoiceSync.Domain.Repositories;
 using InvoiceSync.Domain.Entities;
-using InvoiceSync.Infrastructure.Utility;
-using InvoiceSync.InfrastructureInterface;
-using InvoiceSync.Domain.Enumerable;
-using InvoiceSync.Infrastructure.Exceptions;
 using InvoiceSync.Application.DataObjects;
-using InvoiceSync.Application.ModelMapping;
 using InvoiceSync.Domain;
 
 namespace InvoiceSync.Application.Services
