@@ -209,7 +209,9 @@ namespace InvoiceSync.Client.Library
                             retStr = aux.GetResult();
                             if (!string.IsNullOrEmpty(retStr))
                             {
-                                retStr = HttpUtility.HtmlDecode(retStr);
+                                // WebUtility decodes the same; under Mono, HttpUtility would put System.Web's
+                                // configuration in place of the program's own appSettings.
+                                retStr = System.Net.WebUtility.HtmlDecode(retStr);
                                 retStr = SecurityUtil.Base64ToString(retStr);
                                 var doc = new XmlDocument();
                                 doc.XmlResolver = null;
@@ -315,7 +317,7 @@ namespace InvoiceSync.Client.Library
                             if (ret == 0)
                             {
                                 retStr = aux.GetResult();
-                                retStr = HttpUtility.HtmlDecode(retStr);
+                                retStr = System.Net.WebUtility.HtmlDecode(retStr);
                                 retStr = SecurityUtil.Base64ToString(retStr);
                                 var doc = new XmlDocument();
                                 doc.XmlResolver = null;
