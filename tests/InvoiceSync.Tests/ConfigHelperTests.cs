@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using InvoiceSync.Core.Utilites;
 using Xunit;
 
@@ -29,6 +30,29 @@ namespace InvoiceSync.Tests
             Assert.Null(ConfigHelper.GetConnection(""));
             Assert.Null(ConfigHelper.GetConnection("NoSuchConnection"));
             Assert.Null(ConfigHelper.GetAppSettingValue("NoSuchKey"));
+        }
+
+        [Fact]
+        public void SetsAndReadsTheUpgradeServiceAddressInBothProgramsConfigs()
+        {
+            // GetXmlValue splits the program path on backslashes, so here the two files are found
+            // in the current folder; SetXmlValue writes the main program's beside the test host.
+            string main = "增值税电子普通发票软件.exe.config", updater = "BRILELIN.UpdateApp.exe.config";
+            string mainBesideHost = System.Windows.Forms.Application.StartupPath + "\\" + main;
+            string Config(string section, string name) => "<configuration><applicationSettings><" + section + "><setting name=\"" + name + "\" serializeAs=\"String\"><value>http://old/</value></setting></" + section + "></applicationSettings></configuration>";
+            File.WriteAllText(mainBesideHost, Config("增值税电子普通发票软件.Properties.Settings", "增值税电子普通发票软件_UpgradeSvc_UpgradeService"));
+            File.WriteAllText(updater, Config("BRILELIN.UpdateApp.Properties.Settings", "BRILELIN_UpdateApp_UpgradeSvc_UpgradeService"));
+            try
+            {
+                ConfigHelper.SetXmlValue("http://127.0.0.1:8090/UpgradeService.asmx");
+                File.Copy(mainBesideHost, main, true);
+                Assert.Equal("http://127.0.0.1:8090/UpgradeService.asmx", ConfigHelper.GetXmlValue("增值税电子普通发票软件_UpgradeSvc_UpgradeService"));
+                Assert.Equal("http://127.0.0.1:8090/UpgradeService.asmx", ConfigHelper.GetXmlValue("any"));
+            }
+            finally
+            {
+                File.Delete(mainBesideHost);
+            }
         }
     }
 }
