@@ -75,7 +75,8 @@ namespace InvoiceSync.Client.Library
                          }
 
                     }
-                    string sPath = System.Windows.Forms.Application.StartupPath + "\\InvoiceSync.UpdateApp.exe";
+                    // Path.Combine: under Mono, Process.Start runs no program from a path with backslashes.
+                    string sPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "InvoiceSync.UpdateApp.exe");
                     if (File.Exists(sPath))
                     {
                         Process.Start(sPath);

@@ -35,11 +35,14 @@ namespace InvoiceSync.Tests
         [Fact]
         public void SetsAndReadsTheUpgradeServiceAddressInBothProgramsConfigs()
         {
-            // GetXmlValue splits the program path on backslashes, so here the two files are found
-            // in the current folder; SetXmlValue writes the main program's beside the test host.
+            // GetXmlValue splits the program path on backslashes, so here both files are read from
+            // the current folder; SetXmlValue writes the main program's beside the test host.
             string main = "增值税电子普通发票软件.exe.config", updater = "BRILELIN.UpdateApp.exe.config";
             string mainBesideHost = System.Windows.Forms.Application.StartupPath + "\\" + main;
+            string current = Environment.CurrentDirectory, folder = Path.Combine(Path.GetTempPath(), "InvoiceSyncTests", Guid.NewGuid().ToString("N"));
             string Config(string section, string name) => "<configuration><applicationSettings><" + section + "><setting name=\"" + name + "\" serializeAs=\"String\"><value>http://old/</value></setting></" + section + "></applicationSettings></configuration>";
+            Directory.CreateDirectory(folder);
+            Environment.CurrentDirectory = folder;
             File.WriteAllText(mainBesideHost, Config("增值税电子普通发票软件.Properties.Settings", "增值税电子普通发票软件_UpgradeSvc_UpgradeService"));
             File.WriteAllText(updater, Config("BRILELIN.UpdateApp.Properties.Settings", "BRILELIN_UpdateApp_UpgradeSvc_UpgradeService"));
             try
@@ -51,6 +54,7 @@ namespace InvoiceSync.Tests
             }
             finally
             {
+                Environment.CurrentDirectory = current;
                 File.Delete(mainBesideHost);
             }
         }

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using BRILELIN.UpdateApp.Helper;
+using InvoiceSync.Common.Library;
 
 namespace BRILELIN.UpdateApp
 {
@@ -445,6 +446,7 @@ namespace BRILELIN.UpdateApp
         private static string GetLocalFilePath(string basePath, string fileName)
         {
             string baseFull = Path.GetFullPath(basePath).TrimEnd('\\', '/') + "\\";
+            baseFull = Path.GetFullPath(baseFull); // under MONO_IOMAP the full path below turns \ into /, so the base must too
             string fullPath = Path.GetFullPath(baseFull + fileName);
             if (!fullPath.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase))
             {
