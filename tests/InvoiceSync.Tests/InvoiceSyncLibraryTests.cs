@@ -138,5 +138,38 @@ namespace InvoiceSync.Tests
 
             Assert.Equal("0", InvoiceSyncLibrary.CopyFileService.Get("FPHM='00000004'").ISFINISHED);
         }
+
+        [Fact]
+        public void ServiceStartReadsTaxpayersAndUploadsTheirInvoicesOnItsTimer()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\BRILELIN\NSRInfo\" + Nsrsbh))
+            {
+                key.SetValue("1", Path.Combine(folder, Nsrsbh + ".1"));
+            }
+            Device("QueryMainInfo.xml", "2026-12-02 00:00:00", Jl("00000005"));
+            Detail("00000005", "00000005");
+
+            var service = new WinService.InvoiceSyncService();
+            service.Start();
+            string state = null;
+            for (int i = 0; i < 100 && state != "1"; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                state = (string)DbHelper.ExecuteScalar("select ISFINISHED from UT_COPYFILE where FPHM='00000005'", null);
+            }
+            service.Stop();
+
+            Assert.Equal("1", state);
+            Assert.True(File.Exists(Path.Combine(folder, "received", "1100000000_00000005.json")));
+        }
+
+        [Fact]
+        public void RegisterOcxLogsTheFailureWhereThereIsNoComponent()
+        {
+            string log = System.Windows.Forms.Application.StartupPath + "\\InvoiceSync.Log\\" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt";
+            int before = File.Exists(log) ? File.ReadAllText(log).Length : 0;
+            AppLibrary.RegisterOCX();
+            Assert.Contains("OCX组件注册失败", File.ReadAllText(log).Substring(before));
+        }
     }
 }
