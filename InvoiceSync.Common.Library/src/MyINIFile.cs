@@ -22,26 +22,10 @@ namespace InvoiceSync.Common.Library
         /// </summary>
         public string IniReadValue(string Section, string Key)
         {
-            if (!File.Exists(path))
-            {
-                return string.Empty;
-            }
-            string section = null;
-            foreach (string raw in File.ReadAllLines(path, Encoding.UTF8))
-            {
-                string line = raw.Trim();
-                int eq = line.IndexOf('=');
-                if (line.StartsWith("[") && line.EndsWith("]"))
-                {
-                    section = line.Substring(1, line.Length - 2).Trim();
-                }
-                else if (eq > 0 && string.Equals(section, Section, StringComparison.OrdinalIgnoreCase)
-                    && string.Equals(line.Substring(0, eq).Trim(), Key, StringComparison.OrdinalIgnoreCase))
-                {
-                    return line.Substring(eq + 1).Trim();
-                }
-            }
-            return string.Empty;
+            List<string> lines = ReadLines();
+            int sectionLine;
+            int keyLine = FindKey(lines, Section, Key, out sectionLine);
+            return keyLine < 0 ? string.Empty : lines[keyLine].Substring(lines[keyLine].IndexOf('=') + 1).Trim();
         }
 
         /// <summary>
@@ -49,9 +33,37 @@ namespace InvoiceSync.Common.Library
         /// </summary>
         public void IniWriteValue(string Section, string Key, string Value)
         {
-            List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path, Encoding.UTF8)) : new List<string>();
+            List<string> lines = ReadLines();
+            int sectionLine;
+            int keyLine = FindKey(lines, Section, Key, out sectionLine);
+            if (keyLine >= 0)
+            {
+                lines[keyLine] = Key + "=" + Value;
+            }
+            else
+            {
+                if (sectionLine < 0)
+                {
+                    lines.Add("[" + Section + "]");
+                    sectionLine = lines.Count - 1;
+                }
+                lines.Insert(sectionLine + 1, Key + "=" + Value);
+            }
+            File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
+        }
+
+        private List<string> ReadLines()
+        {
+            return File.Exists(path) ? new List<string>(File.ReadAllLines(path, Encoding.UTF8)) : new List<string>();
+        }
+
+        /// <summary>
+        /// [Section] 下 Key 所在的行，没有时为 -1；sectionLine 为其前最后一个 [Section] 标题行，没有时为 -1
+        /// </summary>
+        private static int FindKey(List<string> lines, string Section, string Key, out int sectionLine)
+        {
             string section = null;
-            int insertAt = -1;
+            sectionLine = -1;
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
@@ -61,27 +73,16 @@ namespace InvoiceSync.Common.Library
                     section = line.Substring(1, line.Length - 2).Trim();
                     if (string.Equals(section, Section, StringComparison.OrdinalIgnoreCase))
                     {
-                        insertAt = i + 1;
+                        sectionLine = i;
                     }
                 }
                 else if (eq > 0 && string.Equals(section, Section, StringComparison.OrdinalIgnoreCase)
                     && string.Equals(line.Substring(0, eq).Trim(), Key, StringComparison.OrdinalIgnoreCase))
                 {
-                    lines[i] = Key + "=" + Value;
-                    insertAt = -2;
-                    break;
+                    return i;
                 }
             }
-            if (insertAt == -1)
-            {
-                lines.Add("[" + Section + "]");
-                insertAt = lines.Count;
-            }
-            if (insertAt >= 0)
-            {
-                lines.Insert(insertAt, Key + "=" + Value);
-            }
-            File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
+            return -1;
         }
     }
 }
