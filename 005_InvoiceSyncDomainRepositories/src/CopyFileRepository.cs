@@ -136,6 +136,8 @@ namespace InvoiceSync.Domain.Repositories
                             ,new SQLiteParameter("@NSRSBH", DbType.String)
                             ,new SQLiteParameter("@FPDM", DbType.String)
 		                     ,new SQLiteParameter("@FPHM", DbType.String)        
+                            ,new SQLiteParameter("@FILENAME", DbType.String)
+                            ,new SQLiteParameter("@FILEPATH", DbType.String)
             };
             parameters[0].Value = aggregateRoot.FPZL;
             parameters[1].Value = aggregateRoot.ZFBZ;
@@ -144,6 +146,8 @@ namespace InvoiceSync.Domain.Repositories
             parameters[4].Value = aggregateRoot.NSRSBH;
             parameters[5].Value = aggregateRoot.FPDM;
             parameters[6].Value = aggregateRoot.FPHM;
+            parameters[7].Value = aggregateRoot.FILENAME;
+            parameters[8].Value = aggregateRoot.FILEPATH;
 
 
 

@@ -55,9 +55,16 @@ namespace InvoiceSync.Tests
         {
             var service = new CopyFileImpl();
             service.Add(Invoice("00000003"));
-            InvoiceSync.DBUtility.DbHelper.ExecuteNonQuery("update UT_COPYFILE set FILENAME='1100000000_00000003.pdf'", null);
+            CopyFileDataObject pdf = Invoice("00000003");
+            pdf.ISFINISHED = "1";
+            pdf.FILENAME = "1100000000_00000003.pdf";
+            pdf.FILEPATH = "/srv/pdf";
+            Assert.True(service.FinishPDF(pdf));
+            Assert.Empty(service.GetAllNotFinisedList((DateTime?)null));
             Assert.True(service.Exists("1100000000_00000003.pdf"));
-            Assert.Equal("00000003", service.GetList("1100000000_00000003.pdf").Single().FPHM);
+            CopyFileDataObject found = service.GetList("1100000000_00000003.pdf").Single();
+            Assert.Equal("00000003", found.FPHM);
+            Assert.Equal("/srv/pdf", found.FILEPATH);
             Assert.Equal(1, service.Delete(new CopyFileDataObject { FPDM = "1100000000_00000003.pdf" }));
             Assert.Null(service.Get("FPHM='00000003'"));
         }

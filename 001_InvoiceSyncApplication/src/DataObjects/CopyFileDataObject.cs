@@ -124,6 +124,20 @@ namespace InvoiceSync.Application.DataObjects
             get { return _fjh; }
             set { _fjh = value; }
         }
+        private string _filename;
+
+        public string FILENAME
+        {
+            get { return _filename; }
+            set { _filename = value; }
+        }
+        private string _filepath;
+
+        public string FILEPATH
+        {
+            get { return _filepath; }
+            set { _filepath = value; }
+        }
         private string _byzd1;
 
         public string BYZD1

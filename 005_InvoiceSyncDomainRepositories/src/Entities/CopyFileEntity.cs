@@ -22,6 +22,8 @@ namespace InvoiceSync.Domain.Entities
         public string HJJE { get; set; }
         public string FPPath { get; set; }
         public string FJH { get; set; }
+        public string FILENAME { get; set; }
+        public string FILEPATH { get; set; }
         public string BYZD1 { get; set; }
         public string BYZD2 { get; set; }
         public string BYZD3 { get; set; }
