@@ -102,18 +102,12 @@ namespace InvoiceSync.Client.Library
                 ServerVerions=strServerVerions;
                 if (!string.IsNullOrEmpty(strServerVerions) && !string.IsNullOrEmpty(strClientVerions))
                 {
-                    // Dots are stripped and the digits compared as one number, so "1.0.0.1001"
-                    // becomes 1001001. Versions whose parts have different digit counts can
-                    // compare in an unexpected order.
-                    strServerVerions = strServerVerions.Trim().Replace(".", "");
-                    strClientVerions = strClientVerions.Trim().Replace(".", "");
-                    long l_lVer = 0;
-                    long l_lInster = 0;
-                    // A failed parse leaves 0, so an unparsable server version never reports an
-                    // update.
-                    Int64.TryParse(strServerVerions, out l_lVer);
-                    Int64.TryParse(strClientVerions, out l_lInster);
-                    if (l_lVer > l_lInster)
+                    // The versions are compared part by part, so 1.0.1.0 is newer than 1.0.0.1001.
+                    Version l_lVer;
+                    Version l_lInster;
+                    // A version that does not parse reports no update.
+                    if (Version.TryParse(strServerVerions.Trim(), out l_lVer) && Version.TryParse(strClientVerions.Trim(), out l_lInster)
+                        && l_lVer > l_lInster)
                     {
                         return false;
                     }
@@ -199,10 +193,12 @@ namespace InvoiceSync.Client.Library
                     // resource whose name holds the file name is loaded.
                     if (sfile.Contains(item))
                     {
-                        Stream stream = assemb.GetManifestResourceStream(sfile);
-                        byte[] byFile = new byte[stream.Length];
-                        stream.Read(byFile, 0, byFile.Length);
-                        aSqlList.Add(Encoding.UTF8.GetString(byFile));
+                        using (Stream stream = assemb.GetManifestResourceStream(sfile))
+                        {
+                            byte[] byFile = new byte[stream.Length];
+                            stream.Read(byFile, 0, byFile.Length);
+                            aSqlList.Add(Encoding.UTF8.GetString(byFile));
+                        }
                     }
                 }
             }
@@ -254,9 +250,10 @@ namespace InvoiceSync.Client.Library
         {
             try
             {
-                WebClient client = new WebClient();
-                client.DownloadFile(fileUrl, localFilename);
-                client.Dispose();
+                using (WebClient client = new WebClient())
+                {
+                    client.DownloadFile(fileUrl, localFilename);
+                }
             }
             catch (Exception ex)
             {

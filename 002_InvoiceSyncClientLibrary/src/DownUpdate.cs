@@ -51,29 +51,33 @@ namespace InvoiceSync.Client.Library
                         }
                     }
                     string path = AppDomain.CurrentDomain.BaseDirectory + "\\InvoiceSync.ini";
-                    StreamReader sr = File.OpenText(path);
-                    int i = 1;
-                    while ((applicationList = sr.ReadLine()) != null)
+                    using (StreamReader sr = File.OpenText(path))
                     {
-                        i++;
-                        if (i > 5)
+                        int i = 1;
+                        while ((applicationList = sr.ReadLine()) != null)
                         {
-                            WebRequest request = WebRequest.Create(urlStart + "\\" + serverVerion + "\\" + applicationList);
-                            WebResponse response = request.GetResponse();
-                            System.IO.Stream reader = response.GetResponseStream();
-                            System.IO.FileStream writer = new System.IO.FileStream(localPath + "\\" + applicationList, System.IO.FileMode.Create);
-                            byte[] buff = new byte[1024];
-                            int curRead = reader.Read(buff, 0, buff.Length);
-                            while (curRead > 0)
+                            i++;
+                            if (i > 5)
                             {
-                                writer.Write(buff, 0, curRead);
-                                curRead = reader.Read(buff, 0, buff.Length);
-                            }
+                                WebRequest request = WebRequest.Create(urlStart + "\\" + serverVerion + "\\" + applicationList);
+                                using (WebResponse response = request.GetResponse())
+                                using (System.IO.Stream reader = response.GetResponseStream())
+                                using (System.IO.FileStream writer = new System.IO.FileStream(localPath + "\\" + applicationList, System.IO.FileMode.Create))
+                                {
+                                    byte[] buff = new byte[1024];
+                                    int curRead = reader.Read(buff, 0, buff.Length);
+                                    while (curRead > 0)
+                                    {
+                                        writer.Write(buff, 0, curRead);
+                                        curRead = reader.Read(buff, 0, buff.Length);
+                                    }
 
-                            reader.Close();
-                            writer.Close();
-                         }
+                                    reader.Close();
+                                    writer.Close();
+                                }
+                             }
 
+                        }
                     }
                     // Path.Combine: under Mono, Process.Start runs no program from a path with backslashes.
                     string sPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "InvoiceSync.UpdateApp.exe");

@@ -106,9 +106,11 @@ namespace InvoiceSync.Client.Library
                 if (isCreateNewFile)
                 {
 
-                    SQLiteConnection conn = new SQLiteConnection("Data Source=" + DBFile);
-                    conn.Open();
-                    conn.ChangePassword("DB_PASSWORD_PLACEHOLDER");
+                    using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + DBFile))
+                    {
+                        conn.Open();
+                        conn.ChangePassword(ConfigurationManager.AppSettings["DBPassword"]);
+                    }
                 }
 
                 #endregion

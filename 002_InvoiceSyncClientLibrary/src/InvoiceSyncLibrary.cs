@@ -157,6 +157,10 @@ namespace InvoiceSync.Client.Library
                                             ConfigService.Add(obj);
                                         }
                                     }
+                                    else
+                                    {
+                                        ConfigService.Add(obj);
+                                    }
                                 }                               
                             }
                         }                        
@@ -336,7 +340,7 @@ namespace InvoiceSync.Client.Library
                                             var fpkjObj = new FpkjfptDataObject();
                                             fpkjObj = XmlHelper.XmlDeserialize<FpkjfptDataObject>(fptNode.OuterXml, Encoding.UTF8);
                                             var sphjlsNode = node.SelectNodes("SPH_JLS");
-                                            if (sphjlsNode != null)
+                                            if (sphjlsNode.Count > 0)
                                             {
                                                 var sphjlNode = sphjlsNode[0];
                                                 var sphList = sphjlNode.SelectNodes("SPH");
@@ -622,7 +626,7 @@ namespace InvoiceSync.Client.Library
                 var url = ConfigHelper.GetAppSettingValue("DefaultFrontServiceUrl");
                 var requestTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 var exchangeId = InvoiceSync.Common.Library.Common.MakeDataExchangeId("999999999");
-                var defaultPwd = "YOUR_DEFAULT_PASSWORD";
+                var defaultPwd = ConfigHelper.GetAppSettingValue("DefaultPassword");
                 var dCode = ConfigHelper.GetAppSettingValue("EncryptCode");
                 var reqContent = InvoiceSync.Common.Library.Common.Get3DESEncodeContent(defaultPwd, retStr);
                 var flag = "0";

@@ -22,7 +22,7 @@ namespace InvoiceSync.DBUtility
             {
                 string dbFile = string.Format("{0}DB\\{1}", AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DBName"]);
                 // The native open sees the path as given, so the separators are made the platform's.
-                return "Data Source=" + dbFile.Replace('\\', Path.DirectorySeparatorChar) + ";Password=DB_PASSWORD_PLACEHOLDER";
+                return "Data Source=" + dbFile.Replace('\\', Path.DirectorySeparatorChar) + ";Password=" + ConfigurationManager.AppSettings["DBPassword"];
             }
         }
 

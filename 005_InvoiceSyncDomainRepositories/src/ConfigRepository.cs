@@ -69,16 +69,19 @@ namespace InvoiceSync.Domain.Repositories
             try
             {
                 StringBuilder builder = new StringBuilder();
-                builder.Append("insert into UT_Config(NSRSBH,FJH,PATH) values(@NSRSBH,@FJH,@PATH)");
+                builder.Append("insert into UT_Config(NSRSBH,FJH,PATH,CXPL,QSSJ) values(@NSRSBH,@FJH,@PATH,@CXPL,@QSSJ)");
 
                 SQLiteParameter[] parameters = {
 					new SQLiteParameter("@NSRSBH", DbType.String),
                     new SQLiteParameter("@FJH", DbType.String),
-                    new SQLiteParameter("@PATH", DbType.String)
+                    new SQLiteParameter("@PATH", DbType.String),
+                    new SQLiteParameter("@CXPL", DbType.String),
+                    new SQLiteParameter("@QSSJ", DbType.String)
                      
                 };
                 parameters[0].Value = aggregateRoot.NSRSBH; parameters[1].Value = aggregateRoot.FJH;
-                parameters[2].Value = aggregateRoot.PATH;
+                parameters[2].Value = aggregateRoot.PATH; parameters[3].Value = aggregateRoot.CXPL;
+                parameters[4].Value = aggregateRoot.QSSJ;
                 object newId = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
 
                 if (newId != null && Convert.ToInt32(newId) != 0)
@@ -138,7 +141,16 @@ namespace InvoiceSync.Domain.Repositories
 			};
             if (aggregateRoot.NSRSBH.Contains("("))
             {
-                builder.Append("delete from UT_Config where NSRSBH not in " + aggregateRoot.NSRSBH);
+                // Each ID of the list "('a','b')" is bound as a parameter of its own.
+                string[] nsrsbhs = aggregateRoot.NSRSBH.Trim().Trim('(', ')').Split(',');
+                string names = string.Empty;
+                Array.Resize(ref parameters, nsrsbhs.Length + 1);
+                for (int i = 0; i < nsrsbhs.Length; i++)
+                {
+                    parameters[i + 1] = new SQLiteParameter("@NSRSBH" + i, nsrsbhs[i].Trim().Trim('\''));
+                    names += (i == 0 ? "" : ",") + "@NSRSBH" + i;
+                }
+                builder.Append("delete from UT_Config where NSRSBH not in (" + names + ")");
 
             }
             else

@@ -171,7 +171,7 @@ namespace InvoiceSync.Domain.Repositories
             SQLiteParameter[] parameters ={
 					new SQLiteParameter("@FILENAME", DbType.String)			
 			};
-            parameters[0].Value = aggregateRoot.FPDM;
+            parameters[0].Value = aggregateRoot.FILENAME;
             int result = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
             if (Convert.ToInt32(result) == 0)
             {
@@ -258,7 +258,7 @@ namespace InvoiceSync.Domain.Repositories
 
 
             builder.Append(" from (select a.*,b.PTBM,b.DSPTBM,b.ZCM,b.SQM ");
-            builder.Append(" from UT_COPYFILE a left join UT_CONFIG b on a.NSRSBH=b.NSRSBH) a");
+            builder.Append(" from UT_COPYFILE a left join UT_CONFIG b on a.NSRSBH=b.NSRSBH and a.FJH=b.FJH) a");
             builder.Append(" where " + where);
             builder.Append(" order by " + sort);
             SQLiteParameter[] parameters ={

@@ -18,7 +18,8 @@ namespace InvoiceSync.Tests
         {
             var service = new ConfigImpl();
             Assert.True(service.Add(new ConfigDataObject { NSRSBH = "110101000000001", FJH = "0", PATH = "C:\\A\\Bin" }));
-            Assert.True(service.Add(new ConfigDataObject { NSRSBH = "110101000000002", FJH = "1", PATH = "C:\\B\\Bin" }));
+            Assert.True(service.Add(new ConfigDataObject { NSRSBH = "110101000000002", FJH = "1", PATH = "C:\\B\\Bin", CXPL = "30", QSSJ = "2026-02-01" }));
+            Assert.Equal("30|2026-02-01", service.GetAllList().Where(x => x.FJH == "1").Select(x => x.CXPL + "|" + x.QSSJ).Single());
             Assert.True(service.Exist("110101000000001"));
 
             Assert.True(service.Update(new ConfigDataObject { NSRSBH = "110101000000001", FJH = "0", PATH = "C:\\A2\\Bin", QSSJ = "2026-01-01" }));
@@ -30,6 +31,11 @@ namespace InvoiceSync.Tests
             Assert.True(service.Delete("110101000000001"));
             Assert.False(service.Exist("110101000000001"));
             Assert.Single(service.GetAllList());
+
+            // A list in parentheses deletes every taxpayer not named in it.
+            service.Add(new ConfigDataObject { NSRSBH = "110101000000003", FJH = "0", PATH = "C:\\C" });
+            Assert.True(service.Delete("('110101000000003', '110101000000009')"));
+            Assert.Equal("110101000000003", service.GetAllList().Single().NSRSBH);
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace InvoiceSync.Tests
             CopyFileDataObject found = service.GetList("1100000000_00000003.pdf").Single();
             Assert.Equal("00000003", found.FPHM);
             Assert.Equal("/srv/pdf", found.FILEPATH);
-            Assert.Equal(1, service.Delete(new CopyFileDataObject { FPDM = "1100000000_00000003.pdf" }));
+            Assert.Equal(1, service.Delete(new CopyFileDataObject { FPDM = "1100000000", FILENAME = "1100000000_00000003.pdf" }));
             Assert.Null(service.Get("FPHM='00000003'"));
         }
 

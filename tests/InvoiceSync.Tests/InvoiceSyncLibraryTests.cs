@@ -85,6 +85,21 @@ namespace InvoiceSync.Tests
         }
 
         [Fact]
+        public void ClientConfigAddsTaxpayersWhenNoneIsStoredYet()
+        {
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\BRILELIN\NSRInfo\" + Nsrsbh).Close();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\BRILELIN.Client.exe"))
+            {
+                key.SetValue("", Path.Combine(folder, "BRILELIN.Client.exe"));
+            }
+            File.WriteAllText(Path.Combine(folder, "BRILELIN.Client.exe.Config"), "<configuration><nsrpath><add key=\"" + Nsrsbh + ".1\" value=\"D:\\Moved\" /></nsrpath></configuration>");
+
+            InvoiceSyncLibrary.InitialNSRInfo();
+
+            Assert.Equal(Nsrsbh + "|1|D:\\Moved\\Bin", InvoiceSyncLibrary.ConfigService.GetAllList().Select(x => x.NSRSBH + "|" + x.FJH + "|" + x.PATH).Single());
+        }
+
+        [Fact]
         public void MainQueryStoresUploadsAndFinishesInvoicesAndAdvancesQssj()
         {
             AddTaxpayer();
@@ -100,6 +115,22 @@ namespace InvoiceSync.Tests
             Assert.Contains("\"FPHM\":\"00000001\"", received);
             Assert.Contains("服务费", received);
             Assert.Single(Directory.GetFiles(Path.Combine(folder, "received")));
+        }
+
+        [Fact]
+        public void BlankVoidedInvoiceWithoutLinesIsUploaded()
+        {
+            AddTaxpayer();
+            Device("QueryMainInfo.xml", "2026-12-02 00:00:00", Jl("00000006"));
+            Detail("00000006", "00000006");
+            string detail = Path.Combine(bin, "1100000000_00000006.xml");
+            string text = File.ReadAllText(detail).Replace("<HJJE>100.00</HJJE><HJSE>6.00</HJSE><ZFBZ>0</ZFBZ>", "<HJJE>0</HJJE><HJSE>0</HJSE><ZFBZ>1</ZFBZ>");
+            File.WriteAllText(detail, text.Substring(0, text.IndexOf("<SPH_JLS>")) + "</FPZT_JL></FPZT_JLS></root>");
+
+            Assert.True(InvoiceSyncLibrary.CopyFile(1, new AUXTOOLLib.AuxTool()));
+
+            Assert.Equal("1", InvoiceSyncLibrary.CopyFileService.Get("FPHM='00000006'").ISFINISHED);
+            Assert.Contains("空白发票作废", File.ReadAllText(Path.Combine(folder, "received", "1100000000_00000006.json")));
         }
 
         [Fact]

@@ -56,6 +56,10 @@ namespace InvoiceSync.Tests
                 // there the check and the download name the same InvoiceSync.ini.
                 File.Copy(baseDir + "InvoiceSync.ini", baseDir + "\\InvoiceSync.ini", true);
                 Assert.True(DownUpdate.DownFile(version));
+
+                // Part by part, 0.9.0.10 is older than this assembly's 1.0.0.0.
+                File.WriteAllText(Path.Combine(folder, "Upgrade", "InvoiceSync.txt"), "[VersionInfo]\nVersion=0.9.0.10\n");
+                Assert.True(AppLibrary.CheckClientUpdate(out version));
             }
             Assert.Equal("a", File.ReadAllText(Path.Combine(update, "A.dll")));
             Assert.Equal("b", File.ReadAllText(Path.Combine(update, "B.txt")));

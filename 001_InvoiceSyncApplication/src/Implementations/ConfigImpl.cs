@@ -114,8 +114,8 @@ namespace InvoiceSync.Application.Implementations
         }
 
         /// <summary>
-        /// Null when nothing matches (indexing the empty list throws) or on any other failure; with
-        /// several matches, the first.
+        /// Null when nothing matches (indexing the empty list throws); a failing query reaches the
+        /// caller. With several matches, the first.
         /// </summary>
         public ConfigDataObject GetConfigDataObject(string NSRSBH)
         {
@@ -125,7 +125,7 @@ namespace InvoiceSync.Application.Implementations
                 ConfigDataObject configobj = (ConfigDataObject)EntityToDataObject.ConvertEntityToDataObject(configEntity, new ConfigDataObject());
                 return configobj;
             }
-            catch (Exception)
+            catch (ArgumentOutOfRangeException)
             {
                 return null;
             }

@@ -109,11 +109,12 @@ namespace InvoiceSync.Application.Implementations
             return null;
         }
         /// <summary>
-        /// Unfinished rows are those with ISFINISHED '0'. They come back oldest OPERATEDATE first.
+        /// Unfinished rows are those with ISFINISHED '0'; with a start date, only those whose
+        /// OPERATEDATE is not before it. They come back oldest OPERATEDATE first.
         /// </summary>
         public List<CopyFileDataObject> GetAllNotFinisedList(DateTime? startDate)
         {
-            List<CopyFileEntity> entitys = _repository.GetList("a.ISFINISHED = '0'", "a.OPERATEDATE asc ").ToList();
+            List<CopyFileEntity> entitys = _repository.GetList("a.ISFINISHED = '0'", "a.OPERATEDATE asc ").Where(x => startDate == null || x.OPERATEDATE >= startDate).ToList();
             return (EntityToDataObject.ConvertEntityToDataObjectList(entitys.Cast<IAggregateRoot>().ToList(), new CopyFileDataObject())).Cast<CopyFileDataObject>().ToList();
         }
         /// <summary>

@@ -108,7 +108,7 @@ namespace BRILELIN.UpdateApp
 
             LogHelper.Write("configUrl:" + svc.Url);
             LogHelper.Write("GetServerUrl:" + svc.GetServerUrl());
-            this.lableUpgradeStatus.Text = "连接服务器，检测更新中...";
+            this.SetMessage("连接服务器，检测更新中...");
             bool isex = false;
 
             int fileCount = 0;
@@ -212,6 +212,7 @@ namespace BRILELIN.UpdateApp
                                     myRequest.AllowAutoRedirect = false;
                                     myRequest.UseDefaultCredentials = true;
                                     var res = (HttpWebResponse)myRequest.GetResponse();
+                                    res.Close();
                                 }
                                 catch (Exception e)
                                 {
@@ -225,11 +226,11 @@ namespace BRILELIN.UpdateApp
                             {
                                 if (fileName.ToLower().Contains(@"brilelin.updateapp2.exe") && File.Exists(basePath + "\\BRILELIN.UpdateApp2.exe"))
                                 {
-                                    downFileCount++;
                                     if (!File.Exists(basePath + "\\BRILELIN.UpdateApp.exe"))
                                     {
                                         DownFile(remoteFile.Replace("BRILELIN.UpdateApp2.exe", "BRILELIN.UpdateApp.exe"), localFile.Replace("BRILELIN.UpdateApp2.exe", "BRILELIN.UpdateApp.exe"));
                                     }
+                                    downFileCount++;
                                 }
                                 else
                                 {
@@ -336,6 +337,7 @@ namespace BRILELIN.UpdateApp
                         }
                     }
                     Application.Exit();
+                    return;
                 }
             }
             if (isex)
@@ -351,12 +353,12 @@ namespace BRILELIN.UpdateApp
                     {
                         downloadMsg = "软件更新失败" + failedCount + "个文件未更新成功，请联系管理员。";
                     }
-                    downloadMsg = "软件更新失败，是否直接下载最新软件安装包到本地。";
                     string DownloadPage = svc.GetDownloadPage();
                     string IsRedirectDownloadPage = svc.GetIsRedirectDownloadPage();
                     var version111 = svc.GetBRILELINClientVer();
                     if (IsRedirectDownloadPage.ToLower() == "true")
                     {
+                        downloadMsg = "软件更新失败，是否直接下载最新软件安装包到本地。";
                         DialogResult questionresult = MessageBox.Show(downloadMsg, "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                         if (questionresult == DialogResult.Yes)
                         {
@@ -373,11 +375,13 @@ namespace BRILELIN.UpdateApp
                                 try
                                 {
                                     //下载
-                                    WebClient webClient = new WebClient();
-                                    var remotefile = url + "/" + UpgradeFileDir + "/增值税电子普通发票软件v" + version111 + ".exe";
-                                    var localfile = path + "\\";
-                                    localpath = localfile + Path.GetFileName(remotefile);
-                                    webClient.DownloadFile(remotefile, localpath);
+                                    using (WebClient webClient = new WebClient())
+                                    {
+                                        var remotefile = url + "/" + UpgradeFileDir + "/增值税电子普通发票软件v" + version111 + ".exe";
+                                        var localfile = path + "\\";
+                                        localpath = localfile + Path.GetFileName(remotefile);
+                                        webClient.DownloadFile(remotefile, localpath);
+                                    }
                                     Thread.Sleep(2000);
                                 }
                                 catch (Exception e)
@@ -476,9 +480,10 @@ namespace BRILELIN.UpdateApp
         {
             try
             {
-                var webclient = new WebClient();
-                webclient.DownloadFile(fileUrl, localFilename);
-                webclient.Dispose();
+                using (var webclient = new WebClient())
+                {
+                    webclient.DownloadFile(fileUrl, localFilename);
+                }
             }
             catch (Exception er)
             {

@@ -32,31 +32,37 @@ namespace BRILELIN.UpdateApp
                 {
                     ConfigService("InvoiceSyncService", false); //卸载服务
                     LogHelper.Write("up2");
-                    // The UpdateFolder setting is a format string; {0} is replaced by the
-                    // application base directory. A missing key throws here and ends the update
-                    // through the outer catch.
-                    string updateFloder = string.Format(System.Configuration.ConfigurationManager.AppSettings["UpdateFolder"].ToString(), AppDomain.CurrentDomain.BaseDirectory);
-                    string currentPath = Application.StartupPath;
-                    if (Directory.Exists(updateFloder))
+                    try
                     {
-                        string[] files = Directory.GetFiles(updateFloder);
-                        LogHelper.Write(files.Length.ToString());
-                        foreach (string file in files)
+                        // The UpdateFolder setting is a format string; {0} is replaced by the
+                        // application base directory. A missing key throws here and ends the update
+                        // through the outer catch, after the service is reinstalled below.
+                        string updateFloder = string.Format(System.Configuration.ConfigurationManager.AppSettings["UpdateFolder"].ToString(), AppDomain.CurrentDomain.BaseDirectory);
+                        string currentPath = Application.StartupPath;
+                        if (Directory.Exists(updateFloder))
                         {
-                            // Only top-level files are copied, flattened into the startup folder.
-                            // Subfolders of the update folder are ignored, and existing files are
-                            // overwritten.
-                            string fileName = file.Substring(file.LastIndexOf(@"\") + 1);
-                            File.Copy(file, currentPath + "\\" + fileName, true);
-                            LogHelper.Write(file);
-                            LogHelper.Write(currentPath + "\\" + fileName);
+                            string[] files = Directory.GetFiles(updateFloder);
+                            LogHelper.Write(files.Length.ToString());
+                            foreach (string file in files)
+                            {
+                                // Only top-level files are copied, flattened into the startup folder.
+                                // Subfolders of the update folder are ignored, and existing files are
+                                // overwritten.
+                                string fileName = file.Substring(file.LastIndexOf(@"\") + 1);
+                                File.Copy(file, currentPath + "\\" + fileName, true);
+                                LogHelper.Write(file);
+                                LogHelper.Write(currentPath + "\\" + fileName);
+                            }
                         }
                     }
-                    // Reinstall runs even when the update folder is absent, so a missing folder
-                    // still restores the service.
-                    ConfigService("InvoiceSyncService", true);
-                    LogHelper.Write("up7");
-                    StartService("InvoiceSyncService");
+                    finally
+                    {
+                        // Reinstall runs even when the update folder is absent or a copy fails, so
+                        // the service is always restored.
+                        ConfigService("InvoiceSyncService", true);
+                        LogHelper.Write("up7");
+                        StartService("InvoiceSyncService");
+                    }
                 }
                 else
                 {
@@ -110,16 +116,15 @@ namespace BRILELIN.UpdateApp
                 StartType = System.ServiceProcess.ServiceStartMode.Automatic
             });
             transactedInstaller.Context = new System.Configuration.Install.InstallContext();
-            // The check looks for the .exe file, but the assemblypath given below has no
-            // extension. Without the file, nothing is installed or removed and only a log line is
-            // written.
+            // The check looks for the same .exe file that the assemblypath below names. Without
+            // the file, nothing is installed or removed and only a log line is written.
             if (System.IO.File.Exists(Application.StartupPath + @"\InvoiceSync.WinService.exe"))
             {
                 LogHelper.Write("up3");
                 // The path is quoted so that a startup folder containing spaces still gives a
                 // single path. The /service argument is passed to the executable when the service
                 // starts.
-                transactedInstaller.Context.Parameters["assemblypath"] = "\"" + Application.StartupPath + @"\InvoiceSync.WinService" + "\" /service";
+                transactedInstaller.Context.Parameters["assemblypath"] = "\"" + Application.StartupPath + @"\InvoiceSync.WinService.exe" + "\" /service";
                 if (install)
                 {
                     transactedInstaller.Install(new Hashtable());

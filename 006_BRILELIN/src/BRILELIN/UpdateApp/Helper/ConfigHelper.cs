@@ -89,9 +89,12 @@ namespace BRILELIN.UpdateApp.Helper
                 xml.Load(configpath);
                 XmlNode xmlNode = xml.SelectSingleNode("//applicationSettings");
                 // The name is inserted into the XPath unescaped, so a name containing a quote
-                // breaks the query. A missing node throws a NullReferenceException.
+                // breaks the query. A missing setting leaves the value empty.
                 XmlElement element = (XmlElement)xmlNode.SelectSingleNode("//增值税电子普通发票软件.Properties.Settings//setting[@name='" + name + "']");
-                retVal = element.InnerText.ToString();
+                if (element != null)
+                {
+                    retVal = element.InnerText.ToString();
+                }
             }
             else
             {

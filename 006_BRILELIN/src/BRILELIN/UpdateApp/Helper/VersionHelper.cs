@@ -59,9 +59,10 @@ namespace BRILELIN.UpdateApp.Helper
             XmlSerializer serializer = new XmlSerializer(typeof(VersionInfo));
             try
             {
-                FileStream fileStream = new FileStream(updateVerFile, FileMode.Open);
-                result = (VersionInfo)serializer.Deserialize(fileStream);
-                fileStream.Close();
+                using (FileStream fileStream = new FileStream(updateVerFile, FileMode.Open))
+                {
+                    result = (VersionInfo)serializer.Deserialize(fileStream);
+                }
             }
             catch
             {
