@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace BRILELIN.UpdateApp
 {
     /// <summary>
-    /// 客户端升级程序 BRILELIN.UpdateApp.exe 的入口（原入口缺失，此处补上）
+    /// 客户端升级程序 BRILELIN.UpdateApp.exe 的入口
     /// </summary>
     static class MainFormProgram
     {

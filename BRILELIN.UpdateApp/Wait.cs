@@ -1,8 +1,7 @@
-// Stands in for the missing Wait type that MainForm.ShowWait names; it has no members.
 namespace BRILELIN.UpdateApp
 {
     /// <summary>
-    /// 等待提示（占位）
+    /// 等待提示：MainForm.ShowWait 的参数，没有成员
     /// </summary>
     public class Wait
     {

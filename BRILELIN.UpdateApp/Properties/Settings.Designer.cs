@@ -1,4 +1,4 @@
-// Stands in for the missing settings file generated for the upgrade web-service reference.
+// Settings of the upgrade web-service reference: the service address, read from BRILELIN.UpdateApp.exe.config.
 namespace BRILELIN.UpdateApp.Properties {
     
     

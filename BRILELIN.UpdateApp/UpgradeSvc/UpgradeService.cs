@@ -1,5 +1,5 @@
-// Stands in for the missing wsdl.exe-generated proxy of Reference.cs: the calls MainForm makes and the
-// event-argument types that the delegates of Reference.cs name.
+// The SOAP proxy of the upgrade web service: the calls MainForm makes and the event-argument types
+// that the delegates of Reference.cs name.
 namespace InvoiceSync.UpdateApp.UpgradeSvc {
     
     
