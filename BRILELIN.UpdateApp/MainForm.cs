@@ -123,19 +123,19 @@ namespace BRILELIN.UpdateApp
             XmlElement PDFPath = (XmlElement)xmlNode.SelectSingleNode("//add[@key='PDFPath']");
             XmlElement XMLPath = (XmlElement)xmlNode.SelectSingleNode("//add[@key='XMLPath']");
 
-            string paramInitialized = "5";
+            string paramDefaultTimeService = "5";
             string paramPDFPath = "";
             string paramXMLPath = "";
             try
             {
                 if (DefaultTimeService != null)
                 {
-                    paramInitialized = DefaultTimeService.Attributes[1].Value;
+                    paramDefaultTimeService = DefaultTimeService.Attributes[1].Value;
                 }
             }
             catch
             {
-                paramInitialized = "5";
+                paramDefaultTimeService = "5";
             }
             try
             {
@@ -175,19 +175,19 @@ namespace BRILELIN.UpdateApp
                     var UpgradeFileDir = svc.GetUpgradeFileDir();
                     this.SetMessage("下载文件列表...");
                     //文件下载的路径
-                    string filelist = url + "/" + fileList;
+                    string fileListUrl = url + "/" + fileList;
                     //文件夹路径
-                    string filename = basePath + "\\BRILELIN.UpdateList.ini";
-                    this.DownFile(filelist, filename);
+                    string fileListPath = basePath + "\\BRILELIN.UpdateList.ini";
+                    this.DownFile(fileListUrl, fileListPath);
                     //2. 下载文件
-                    StreamReader reader = File.OpenText(filename);
+                    StreamReader reader = File.OpenText(fileListPath);
                     while (reader.ReadLine() != null)
                     {
                         fileCount++;
                     }
                     reader.Close();
                     this.SetProgressBarMax(fileCount);
-                    StreamReader fileListReader = File.OpenText(filename);
+                    StreamReader fileListReader = File.OpenText(fileListPath);
 
                     //下载文件列表中的每个文件
                     int i = 1;
@@ -248,7 +248,7 @@ namespace BRILELIN.UpdateApp
                                 XMLPath = (XmlElement)xmlNode.SelectSingleNode("//add[@key='XMLPath']");
                                 if (DefaultTimeService != null)
                                 {
-                                    DefaultTimeService.SetAttribute("value", paramInitialized);
+                                    DefaultTimeService.SetAttribute("value", paramDefaultTimeService);
                                 }
                                 if (PDFPath != null)
                                 {
@@ -284,22 +284,22 @@ namespace BRILELIN.UpdateApp
                         VersionHelper.SaveVersionInfo(versionInfo);
                         #endregion
                         #region 更改安装版本号
-                        var xml11 = new XmlDocument();
+                        var installConfig = new XmlDocument();
                         var ConPath1 = Application.StartupPath + "\\BRILELIN.Client.exe.Config";
-                        xml11.Load(ConPath1);
-                        var xmlNode1 = xml11.SelectSingleNode("//appSettings");
-                        var InstallVersion = (XmlElement)xmlNode1.SelectSingleNode("//add[@key='InstallVersion']");
-                        var Initialized = (XmlElement)xmlNode1.SelectSingleNode("//add[@key='Initialized']");
+                        installConfig.Load(ConPath1);
+                        var installSettings = installConfig.SelectSingleNode("//appSettings");
+                        var InstallVersion = (XmlElement)installSettings.SelectSingleNode("//add[@key='InstallVersion']");
+                        var Initialized = (XmlElement)installSettings.SelectSingleNode("//add[@key='Initialized']");
                         if (InstallVersion != null)
                         {
                             InstallVersion.SetAttribute("value", version);
                         }
                         else
                         {
-                            var addNode = xml11.CreateElement("add");
+                            var addNode = installConfig.CreateElement("add");
                             addNode.SetAttribute("key", "InstallVersion");
                             addNode.SetAttribute("value", version);
-                            xmlNode1.AppendChild(addNode);
+                            installSettings.AppendChild(addNode);
                         }
 
                         if (Initialized != null)
@@ -308,13 +308,13 @@ namespace BRILELIN.UpdateApp
                         }
                         else
                         {
-                            var addNode = xml11.CreateElement("add");
+                            var addNode = installConfig.CreateElement("add");
                             addNode.SetAttribute("key", "Initialized");
                             addNode.SetAttribute("value", "false");
-                            xmlNode1.AppendChild(addNode);
+                            installSettings.AppendChild(addNode);
                         }
 
-                        xml11.Save(ConPath1);
+                        installConfig.Save(ConPath1);
                         #endregion
                     }
                     #endregion
@@ -355,7 +355,7 @@ namespace BRILELIN.UpdateApp
                     }
                     string DownloadPage = svc.GetDownloadPage();
                     string IsRedirectDownloadPage = svc.GetIsRedirectDownloadPage();
-                    var version111 = svc.GetBRILELINClientVer();
+                    var clientVersion = svc.GetBRILELINClientVer();
                     if (IsRedirectDownloadPage.ToLower() == "true")
                     {
                         downloadMsg = "软件更新失败，是否直接下载最新软件安装包到本地。";
@@ -377,7 +377,7 @@ namespace BRILELIN.UpdateApp
                                     //下载
                                     using (WebClient webClient = new WebClient())
                                     {
-                                        var remotefile = url + "/" + UpgradeFileDir + "/增值税电子普通发票软件v" + version111 + ".exe";
+                                        var remotefile = url + "/" + UpgradeFileDir + "/增值税电子普通发票软件v" + clientVersion + ".exe";
                                         var localfile = path + "\\";
                                         localpath = localfile + Path.GetFileName(remotefile);
                                         webClient.DownloadFile(remotefile, localpath);

@@ -103,11 +103,11 @@ namespace InvoiceSync.Client.Library
                 if (!string.IsNullOrEmpty(strServerVerions) && !string.IsNullOrEmpty(strClientVerions))
                 {
                     // The versions are compared part by part, so 1.0.1.0 is newer than 1.0.0.1001.
-                    Version l_lVer;
-                    Version l_lInster;
+                    Version serverVersion;
+                    Version clientVersion;
                     // A version that does not parse reports no update.
-                    if (Version.TryParse(strServerVerions.Trim(), out l_lVer) && Version.TryParse(strClientVerions.Trim(), out l_lInster)
-                        && l_lVer > l_lInster)
+                    if (Version.TryParse(strServerVerions.Trim(), out serverVersion) && Version.TryParse(strClientVerions.Trim(), out clientVersion)
+                        && serverVersion > clientVersion)
                     {
                         return false;
                     }
@@ -286,8 +286,8 @@ namespace InvoiceSync.Client.Library
                 }
                 // The component is located through the normal DLL search path. A negative return
                 // value is a failure HRESULT.
-                int m = DllRegisterServer();
-                if (m < 0)
+                int hresult = DllRegisterServer();
+                if (hresult < 0)
                 {
                     LogHelper.Write("OCX组件注册失败");
 

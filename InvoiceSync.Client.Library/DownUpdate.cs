@@ -20,7 +20,7 @@ namespace InvoiceSync.Client.Library
        public static bool DownFile(string serverVerion)
         {
             bool result = false;
-            string applicationList = string.Empty;
+            string fileName = string.Empty;
             try
             {
                 try
@@ -54,15 +54,15 @@ namespace InvoiceSync.Client.Library
                     using (StreamReader sr = File.OpenText(path))
                     {
                         int i = 1;
-                        while ((applicationList = sr.ReadLine()) != null)
+                        while ((fileName = sr.ReadLine()) != null)
                         {
                             i++;
                             if (i > 5)
                             {
-                                WebRequest request = WebRequest.Create(urlStart + "\\" + serverVerion + "\\" + applicationList);
+                                WebRequest request = WebRequest.Create(urlStart + "\\" + serverVerion + "\\" + fileName);
                                 using (WebResponse response = request.GetResponse())
                                 using (System.IO.Stream reader = response.GetResponseStream())
-                                using (System.IO.FileStream writer = new System.IO.FileStream(localPath + "\\" + applicationList, System.IO.FileMode.Create))
+                                using (System.IO.FileStream writer = new System.IO.FileStream(localPath + "\\" + fileName, System.IO.FileMode.Create))
                                 {
                                     byte[] buff = new byte[1024];
                                     int curRead = reader.Read(buff, 0, buff.Length);
@@ -96,7 +96,7 @@ namespace InvoiceSync.Client.Library
             }
             catch (Exception ex)
             {
-                applicationList = string.Empty;
+                fileName = string.Empty;
                 LogHelper.Write("下载文件出错:" + ex.Message + System.Environment.NewLine + ex.StackTrace);
             }
             return result;

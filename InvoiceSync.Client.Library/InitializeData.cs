@@ -37,7 +37,7 @@ namespace InvoiceSync.Client.Library
         /// 检查数据库是否存在
         /// </summary>
         /// <returns>Boolean</returns>
-        public static bool  checkDataBaseExit()
+        public static bool  checkDataBaseExist()
         {
             string dbFile = ConfigurationManager.AppSettings["DBName"].ToString();
             string DBPath = string.Format("{0}DB\\", AppDomain.CurrentDomain.BaseDirectory);

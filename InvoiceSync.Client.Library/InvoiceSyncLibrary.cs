@@ -59,8 +59,8 @@ namespace InvoiceSync.Client.Library
                             obj.NSRSBH = configs[i];
                             obj.PATH = item+"\\Bin";
                             obj.FJH = "0";
-                            var m = item.IndexOf(configs[i]);
-                            var splits = item.Substring(m,item.Length-m).Split('.');
+                            var nsrsbhIndex = item.IndexOf(configs[i]);
+                            var splits = item.Substring(nsrsbhIndex,item.Length-nsrsbhIndex).Split('.');
                             if (splits.Count() == 2)
                             {
                                 if (!string.IsNullOrEmpty(splits[1]))
@@ -363,10 +363,10 @@ namespace InvoiceSync.Client.Library
                                     if (allfps.Any())
                                     {
                                         var sphs = string.Empty;
-                                        var sphsStr = string.Empty;
+                                        var fpqqlsh = string.Empty;
                                         foreach (var item in allfps)
                                         {
-                                            sphsStr = item.XFSH + item.FPDM + item.FPHM;
+                                            fpqqlsh = item.XFSH + item.FPDM + item.FPHM;
                                             sphs = item.KPRQ;
                                             var fpkj = new FP_KJ();
                                             var dk = "";
@@ -386,7 +386,7 @@ namespace InvoiceSync.Client.Library
                                                     sg = "Y";
                                                 }
                                             }
-                                            fpkj.FPQQLSH = sphsStr;
+                                            fpkj.FPQQLSH = fpqqlsh;
                                             if (item.ZFBZ == "1")
                                             {
                                                 if (Convert.ToDouble(item.HJJE) > 0)
@@ -529,23 +529,23 @@ namespace InvoiceSync.Client.Library
                                                     }
                                                     else
                                                     {
-                                                        var i = item.BZ.IndexOf("差额征税：");
-                                                        var j = item.BZ.IndexOf("。");
-                                                        if (i != -1 && j != -1)
+                                                        var start = item.BZ.IndexOf("差额征税：");
+                                                        var end = item.BZ.IndexOf("。");
+                                                        if (start != -1 && end != -1)
                                                         {
-                                                            if (j - i > 0)
+                                                            if (end - start > 0)
                                                             {
-                                                                kce = item.BZ.Substring(i + 5, j - (i + 5));
+                                                                kce = item.BZ.Substring(start + 5, end - (start + 5));
                                                             }
                                                         }
-                                                        var qq = 0.0;
-                                                        if (!Double.TryParse(kce, out qq))
+                                                        var deduction = 0.0;
+                                                        if (!Double.TryParse(kce, out deduction))
                                                         {
                                                             LogHelper.Write("差额征税蓝票报错：扣除额不能为非数字的字符（" + kce + "）");                                                        
                                                         }
                                                         else
                                                         {
-                                                            if (qq < 0)
+                                                            if (deduction < 0)
                                                             {
                                                                 LogHelper.Write("差额征税蓝票报错：扣除额不能小于（" + kce + "）");
                                                                 kce = "0";
@@ -569,14 +569,14 @@ namespace InvoiceSync.Client.Library
                                             var fpxx = new FPXX();
                                             fpxx.FP_KJ = fpkj;
                                             fpxx.FP_KJ_MX = fpkjmx;
-                                            var finish = new FPALLObject();
-                                            finish.FPXX = fpxx;
+                                            var fpall = new FPALLObject();
+                                            fpall.FPXX = fpxx;
                                             var wlxx = new List<FP_WLXX>();
                                             wlxx.Add(new FP_WLXX());
-                                            finish.FP_WL_XX = wlxx;
-                                            finish.FP_ZF_XX = new FP_ZFXX();
+                                            fpall.FP_WL_XX = wlxx;
+                                            fpall.FP_ZF_XX = new FP_ZFXX();
                                             var serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                                            var json = serializer.Serialize(finish);                                       
+                                            var json = serializer.Serialize(fpall);                                       
                                             //上传
                                             var mess =string.Empty;
                                             var upload=UploadRequest(json, item.FPDM, item.FPHM,ref mess);
@@ -627,9 +627,9 @@ namespace InvoiceSync.Client.Library
                 var requestTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 var exchangeId = InvoiceSync.Common.Library.Common.MakeDataExchangeId("999999999");
                 var defaultPwd = ConfigHelper.GetAppSettingValue("DefaultPassword");
-                var dCode = ConfigHelper.GetAppSettingValue("EncryptCode");
+                var codeType = ConfigHelper.GetAppSettingValue("EncryptCode");
                 var reqContent = InvoiceSync.Common.Library.Common.Get3DESEncodeContent(defaultPwd, retStr);
-                var flag = "0";
+                var zipCode = "0";
                 var globalInfo = new GlobalInfo();
                 globalInfo.appId = "YOUR_APP_ID";
                 globalInfo.interfaceCode = "EI_INVUPLOAD_U_EC_IP";
@@ -642,9 +642,9 @@ namespace InvoiceSync.Client.Library
 
                 var data = new Data();
                 var dataDesc = new dataDescription();
-                dataDesc.zipCode = flag;
+                dataDesc.zipCode = zipCode;
                 dataDesc.encryptCode = "1";
-                dataDesc.codeType = dCode;
+                dataDesc.codeType = codeType;
                 data.dataDescription = dataDesc;
                 data.content = reqContent;
                 var fpjsInfo = new FpjsInfo();
@@ -660,12 +660,12 @@ namespace InvoiceSync.Client.Library
                 var json = serializer.Serialize(fpjsInfo);
                 var client = new RestClient();
                 client.EndPoint = ConfigHelper.GetAppSettingValue("DefaultFrontServiceUrl");
-                var rellust = RestClient.HttpPost(client.EndPoint, json);
-                var j = JsonConvert.DeserializeObject(rellust) as dynamic;
-                if (j.returnStateInfo.returnCode.ToString() != "0000")
+                var response = RestClient.HttpPost(client.EndPoint, json);
+                var reply = JsonConvert.DeserializeObject(response) as dynamic;
+                if (reply.returnStateInfo.returnCode.ToString() != "0000")
                 {
-                    LogHelper.Write(String.Format("FPDM:{0},FPHM:{1} ErrorMessage：{2}",FPDM,FPHM,j.returnStateInfo.returnMessage.ToString()));
-                    message = j.returnStateInfo.returnMessage.ToString();
+                    LogHelper.Write(String.Format("FPDM:{0},FPHM:{1} ErrorMessage：{2}",FPDM,FPHM,reply.returnStateInfo.returnMessage.ToString()));
+                    message = reply.returnStateInfo.returnMessage.ToString();
                     return false;
                 }
                 return true;

@@ -13,27 +13,27 @@ namespace InvoiceSync.Domain.Repositories
 {
     public class ConfigRepository : Repository<ConfigEntity>
     {
-        private readonly IRepositoryContext efContext;
+        private readonly IRepositoryContext repositoryContext;
         public ConfigRepository(IRepositoryContext context) : base(context)
         {
             if (context != null)
-                efContext = context as IRepositoryContext;
+                repositoryContext = context as IRepositoryContext;
         }
 
         #region 重写父类方法
         protected override void DoAdd(ConfigEntity aggregateRoot)
         {
-            efContext.RegisterNew(aggregateRoot, this);
+            repositoryContext.RegisterNew(aggregateRoot, this);
         }
 
         protected override void DoRemove(ConfigEntity aggregateRoot)
         {
-            efContext.RegisterDeleted(aggregateRoot, this);
+            repositoryContext.RegisterDeleted(aggregateRoot, this);
         }
 
         protected override void DoUpdate(ConfigEntity aggregateRoot)
         {
-            efContext.RegisterModified(aggregateRoot, this);
+            repositoryContext.RegisterModified(aggregateRoot, this);
         }
 
         protected override bool DoExists(string where)
@@ -82,11 +82,11 @@ namespace InvoiceSync.Domain.Repositories
                 parameters[0].Value = aggregateRoot.NSRSBH; parameters[1].Value = aggregateRoot.FJH;
                 parameters[2].Value = aggregateRoot.PATH; parameters[3].Value = aggregateRoot.CXPL;
                 parameters[4].Value = aggregateRoot.QSSJ;
-                object newId = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
+                object rowsAffected = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
 
-                if (newId != null && Convert.ToInt32(newId) != 0)
+                if (rowsAffected != null && Convert.ToInt32(rowsAffected) != 0)
                 {
-                    return Convert.ToInt32(newId);
+                    return Convert.ToInt32(rowsAffected);
                 }
                 else
                 {

@@ -13,27 +13,27 @@ namespace InvoiceSync.Domain.Repositories
 {
     public class CopyFileRepository : Repository<CopyFileEntity>
     {
-        private readonly IRepositoryContext efContext;
+        private readonly IRepositoryContext repositoryContext;
         public CopyFileRepository(IRepositoryContext context) : base(context)
         {
             if (context != null)
-                efContext = context;
+                repositoryContext = context;
         }
 
         #region 重写父类方法
         protected override void DoAdd(CopyFileEntity aggregateRoot)
         {
-            efContext.RegisterNew(aggregateRoot, this);
+            repositoryContext.RegisterNew(aggregateRoot, this);
         }
 
         protected override void DoRemove(CopyFileEntity aggregateRoot)
         {
-            efContext.RegisterDeleted(aggregateRoot, this);
+            repositoryContext.RegisterDeleted(aggregateRoot, this);
         }
 
         protected override void DoUpdate(CopyFileEntity aggregateRoot)
         {
-            efContext.RegisterModified(aggregateRoot, this);
+            repositoryContext.RegisterModified(aggregateRoot, this);
         }
 
         protected override bool DoExists(string where)
@@ -102,14 +102,14 @@ namespace InvoiceSync.Domain.Repositories
             parameters[10].Value = aggregateRoot.XFBZ;
             parameters[11].Value = aggregateRoot.FJH;
             parameters[12].Value = aggregateRoot.FPPath;
-            object newId = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
-            if (Convert.ToInt32(newId) == 0)
+            object rowsAffected = DbHelper.ExecuteNonQuery(builder.ToString(), parameters);
+            if (Convert.ToInt32(rowsAffected) == 0)
             {
                 return 0;
             }
             else
             {
-                return Convert.ToInt32(newId);
+                return Convert.ToInt32(rowsAffected);
             }
 
         }

@@ -51,7 +51,7 @@ namespace InvoiceSync.WinService
         /// </summary>
         public static void PrepareDataBase()
         {
-            if (!InitializeData.checkDataBaseExit())
+            if (!InitializeData.checkDataBaseExist())
             {
                 InitializeData.Initialize();
             }

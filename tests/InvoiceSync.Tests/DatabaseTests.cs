@@ -11,7 +11,7 @@ namespace InvoiceSync.Tests
         [Fact]
         public void InitializeCreatesTheDatabaseAndItsTables()
         {
-            Assert.True(InitializeData.checkDataBaseExit());
+            Assert.True(InitializeData.checkDataBaseExist());
             Assert.Equal(3L, DbHelper.ExecuteScalar("select count(*) from sqlite_master where type='table' and name in ('UT_Config','UT_COPYFILE','UT_SysConfig')", null));
         }
 
