@@ -285,8 +285,7 @@ namespace BRILELIN.UpdateApp
                         #endregion
                         #region 更改安装版本号
                         var installConfig = new XmlDocument();
-                        var ConPath1 = Application.StartupPath + "\\BRILELIN.Client.exe.Config";
-                        installConfig.Load(ConPath1);
+                        installConfig.Load(ConPath);
                         var installSettings = installConfig.SelectSingleNode("//appSettings");
                         var InstallVersion = (XmlElement)installSettings.SelectSingleNode("//add[@key='InstallVersion']");
                         var Initialized = (XmlElement)installSettings.SelectSingleNode("//add[@key='Initialized']");
@@ -314,7 +313,7 @@ namespace BRILELIN.UpdateApp
                             installSettings.AppendChild(addNode);
                         }
 
-                        installConfig.Save(ConPath1);
+                        installConfig.Save(ConPath);
                         #endregion
                     }
                     #endregion
@@ -378,8 +377,7 @@ namespace BRILELIN.UpdateApp
                                     using (WebClient webClient = new WebClient())
                                     {
                                         var remotefile = url + "/" + UpgradeFileDir + "/增值税电子普通发票软件v" + clientVersion + ".exe";
-                                        var localfile = path + "\\";
-                                        localpath = localfile + Path.GetFileName(remotefile);
+                                        localpath = path + "\\" + Path.GetFileName(remotefile);
                                         webClient.DownloadFile(remotefile, localpath);
                                     }
                                     Thread.Sleep(2000);
@@ -400,10 +398,9 @@ namespace BRILELIN.UpdateApp
                                     DialogResult isToSetup = MessageBox.Show("下载完成,是否现在安装?", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
                                     if (isToSetup == DialogResult.Yes)
                                     {
-                                        var fallpath = localpath;
-                                        if (File.Exists(fallpath))
+                                        if (File.Exists(localpath))
                                         {
-                                            Process.Start(fallpath);
+                                            Process.Start(localpath);
                                         }
                                     }
                                     Application.Exit();

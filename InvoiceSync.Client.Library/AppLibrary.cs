@@ -295,7 +295,7 @@ namespace InvoiceSync.Client.Library
             }
             catch (Exception ex)
             {
-                LogHelper.Write("OCX组件注册失败" + ex.Message.ToString());
+                LogHelper.Write("OCX组件注册失败" + ex.Message);
             }
         }
 

@@ -127,16 +127,16 @@ namespace InvoiceSync.Client.Library
                         var allNsrconifg = ConfigService.GetAllList();
                         foreach (XmlNode nsrnode in insertinfo)
                         {
-                            if (!string.IsNullOrEmpty(nsrnode.Attributes["key"].Value.ToString()))
+                            if (!string.IsNullOrEmpty(nsrnode.Attributes["key"].Value))
                             {                               
                                 var obj = new ConfigDataObject();
                                 obj.FJH = "0";
-                                var strs = nsrnode.Attributes["key"].Value.ToString().Split('.');
+                                var strs = nsrnode.Attributes["key"].Value.Split('.');
                                 if (strs.Length == 2)
                                 {
-                                    obj.NSRSBH = strs[0].ToString();
-                                    obj.FJH = strs[1].ToString();
-                                    var values = nsrnode.Attributes["value"].Value.ToString();
+                                    obj.NSRSBH = strs[0];
+                                    obj.FJH = strs[1];
+                                    var values = nsrnode.Attributes["value"].Value;
                                     if (!string.IsNullOrEmpty(values))
                                     {
                                         obj.PATH = (values +"\\Bin");
@@ -168,7 +168,7 @@ namespace InvoiceSync.Client.Library
                 }
                 catch (Exception ex)
                 {
-                    LogHelper.Write("数据同步服务获取服务器版纳税人路径报错:" + ex.Message.ToString() + ex.StackTrace);
+                    LogHelper.Write("数据同步服务获取服务器版纳税人路径报错:" + ex.Message + ex.StackTrace);
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace InvoiceSync.Client.Library
                 {
                     foreach (var item in configs)
                     {
-                        if (Type == QueryEnum.Main.GetHashCode())
+                        if (Type == (int)QueryEnum.Main)
                         {
                             if (string.IsNullOrEmpty(item.QSSJ))
                             {
@@ -201,7 +201,7 @@ namespace InvoiceSync.Client.Library
                             base64Str = System.Convert.ToBase64String(System.Text.Encoding.Default.GetBytes(sourceXml));
                             ret = aux.QueryMainInfo(base64Str);
                         }
-                        if (Type == QueryEnum.AdditinalQuery.GetHashCode())
+                        if (Type == (int)QueryEnum.AdditinalQuery)
                         {
                             //补充登录查询
                             sourceXml = string.Format("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><REQUEST_QUERYMAIN class=\"REQUEST_QUERYMAIN\"><PROTOCOLINFO class=\"PROTOCOLINFO\"><PROTOCOLVER>1.0</PROTOCOLVER></PROTOCOLINFO><REQUEST_INFO class=\"REQUEST_INFO\"><NSRSBH>{0}</NSRSBH><FJH>{1}</FJH><ZDH>0</ZDH><MBLJ>{2}</MBLJ><PZBZ></PZBZ><BYZD1> BYZD1</BYZD1><BYZD2>BYZD2</BYZD2><BYZD3>BYZD3</BYZD3></REQUEST_INFO></REQUEST_QUERYMAIN></root>",item.NSRSBH,item.FJH,item.PATH);
@@ -221,10 +221,9 @@ namespace InvoiceSync.Client.Library
                                 doc.XmlResolver = null;
                                 doc.LoadXml(retStr);
                                 var qssj = doc.GetElementsByTagName("QSSJ");
-                                if (qssj.Count > 0 && Type==1)
+                                if (qssj.Count > 0 && Type == (int)QueryEnum.Main)
                                 {
-                                    var strqssj = qssj[0].InnerText;
-                                    item.QSSJ = strqssj;
+                                    item.QSSJ = qssj[0].InnerText;
                                 }
 
                                 var jls = doc.GetElementsByTagName("RESPONSE_JLS");
@@ -234,11 +233,9 @@ namespace InvoiceSync.Client.Library
                                     var jlList = jlsnode.SelectNodes("RESPONSE_JL");
                                     if (jlList.Count > 0)
                                     {                                      
-                                        var alljls = new List<RESPONSEJL>();
                                         foreach (XmlNode node in jlList)
                                         {
                                             var jl = XmlHelper.XmlDeserialize<RESPONSEJL>(node.OuterXml, Encoding.UTF8);
-                                            alljls.Add(jl);
                                             var copyFile = new CopyFileDataObject();
                                             copyFile.NSRSBH = item.NSRSBH;
                                             copyFile.FPPath = item.PATH;
@@ -249,13 +246,13 @@ namespace InvoiceSync.Client.Library
                                             copyFile.FPZL = jl.FPZL;
                                             copyFile.XFBZ = jl.XFBZ;
                                             copyFile.ZFBZ = jl.ZFBZ;
-                                            copyFile.ISFINISHED =((int)InvoiceUpEnum.Not).GetHashCode().ToString();
+                                            copyFile.ISFINISHED =((int)InvoiceUpEnum.Not).ToString();
                                             copyFile.HJSE = jl.HJSE;
                                             copyFile.HJJE = jl.HJJE;
                                             copyFile.OPERATEDATE = DateTime.Now;
                                             if (!CopyFileService.Exists(copyFile))
                                             {
-                                                var c=CopyFileService.Add(copyFile);                                               
+                                                CopyFileService.Add(copyFile);                                               
                                             }
                                             else {
                                                 var getObj = CopyFileService.Get("XFBZ='" + EscapeSql(copyFile.XFBZ) + "' and ZFBZ='" + EscapeSql(copyFile.ZFBZ) + "' and FPDM='" + EscapeSql(copyFile.FPDM) + "' and FPHM='" + EscapeSql(copyFile.FPHM) + "'");
@@ -277,7 +274,7 @@ namespace InvoiceSync.Client.Library
             }
             catch (Exception ex)
             {
-                LogHelper.Write("发票主查询或者补充查询报错:" + ex.Message.ToString()+ex.StackTrace);
+                LogHelper.Write("发票主查询或者补充查询报错:" + ex.Message+ex.StackTrace);
                 return false;
             }
         } 
@@ -293,21 +290,19 @@ namespace InvoiceSync.Client.Library
         /// <returns></returns>
         public static bool SaveCopyFile(AUXTOOLLib.AuxTool aux)
         {
-            DateTime? s;
-            s = null;
             string sourceXml = string.Empty;
             string retStr = string.Empty;
             try
             {
                 var configs = ConfigService.GetAllList();
-                var copyFiles = CopyFileService.GetAllNotFinisedList(s);
+                var copyFiles = CopyFileService.GetAllNotFinisedList((DateTime?)null);
                 if (copyFiles.Any())
                 {               
                     if (aux == null)
                     {
                         var type = Type.GetTypeFromCLSID(new Guid("B0297DB3-194A-4373-A721-17BD35BA0B75"));
                         aux = (AUXTOOLLib.AuxTool)Activator.CreateInstance(type);
-                        var retInit = aux.InitParas("");
+                        aux.InitParas("");
                     }
 
                     foreach (var copyFile in copyFiles)
@@ -337,8 +332,7 @@ namespace InvoiceSync.Client.Library
                                         foreach (XmlNode node in jlList)
                                         {
                                             var fptNode = node.SelectSingleNode("FPT");
-                                            var fpkjObj = new FpkjfptDataObject();
-                                            fpkjObj = XmlHelper.XmlDeserialize<FpkjfptDataObject>(fptNode.OuterXml, Encoding.UTF8);
+                                            var fpkjObj = XmlHelper.XmlDeserialize<FpkjfptDataObject>(fptNode.OuterXml, Encoding.UTF8);
                                             var sphjlsNode = node.SelectNodes("SPH_JLS");
                                             if (sphjlsNode.Count > 0)
                                             {
@@ -362,12 +356,10 @@ namespace InvoiceSync.Client.Library
 
                                     if (allfps.Any())
                                     {
-                                        var sphs = string.Empty;
                                         var fpqqlsh = string.Empty;
                                         foreach (var item in allfps)
                                         {
                                             fpqqlsh = item.XFSH + item.FPDM + item.FPHM;
-                                            sphs = item.KPRQ;
                                             var fpkj = new FP_KJ();
                                             var dk = "";
                                             if (item.XFSH.Length >= 15)
@@ -412,8 +404,8 @@ namespace InvoiceSync.Client.Library
                                                 var strs = item.LZDMHM.Split('_');
                                                 if (strs.Length == 2)
                                                 {
-                                                    fpkj.YFPDM = strs[0].ToString();
-                                                    fpkj.YFPHM = strs[1].ToString();
+                                                    fpkj.YFPDM = strs[0];
+                                                    fpkj.YFPHM = strs[1];
                                                 }
                                             }
 
@@ -425,7 +417,7 @@ namespace InvoiceSync.Client.Library
                                             fpkj.XSF_NSRMC = item.XFMC;
                                             fpkj.XSF_NSRSBH = item.XFSH;
                                             fpkj.FPDM = item.FPDM;
-                                            fpkj.KPHJJE = (Convert.ToDouble(item.HJJE) + Convert.ToDouble(item.HJSE)).ToString(); ;
+                                            fpkj.KPHJJE = (Convert.ToDouble(item.HJJE) + Convert.ToDouble(item.HJSE)).ToString();
                                             fpkj.HJBHSJE = item.HJJE;
                                             fpkj.KPHJSE = item.HJSE;
                                             if (item.FpkjmxDataList.Any())
@@ -469,7 +461,6 @@ namespace InvoiceSync.Client.Library
                                             fpkj.DDH = item.XSDJBH;
                                             fpkj.DSF_PTBM = "P0000001";
                                             var fpkjmx = new List<FP_KJMX>();
-                                            var nIndex = 0;
                                             foreach (var fpkjmxitem in item.FpkjmxDataList)
                                             {
                                                 var fpkjmxdata = new FP_KJMX();
@@ -562,7 +553,6 @@ namespace InvoiceSync.Client.Library
                                                 fpkjmxdata.LSLBS = fpkjmxitem.LSLVBS;
                                                 fpkjmxdata.ZZSTSGL = fpkjmxitem.YHSM;                                           
                                                 fpkjmx.Add(fpkjmxdata);
-                                                nIndex++;
                                             }
 
 
@@ -582,13 +572,13 @@ namespace InvoiceSync.Client.Library
                                             var upload=UploadRequest(json, item.FPDM, item.FPHM,ref mess);
                                             if (upload)
                                             {
-                                                copyFile.ISFINISHED = ((int)InvoiceUpEnum.Yes).GetHashCode().ToString();
+                                                copyFile.ISFINISHED = ((int)InvoiceUpEnum.Yes).ToString();
                                                 CopyFileService.UpdatePDFFinish(copyFile);                                            
                                             }
                                             else {
                                                 if (!string.IsNullOrEmpty(mess))
                                                 {
-                                                    copyFile.ISFINISHED = ((int)InvoiceUpEnum.Error).GetHashCode().ToString();
+                                                    copyFile.ISFINISHED = ((int)InvoiceUpEnum.Error).ToString();
                                                     CopyFileService.UpdatePDFFinish(copyFile); 
                                                 }
                                             }
@@ -600,7 +590,7 @@ namespace InvoiceSync.Client.Library
                         }
                         catch (Exception ex)
                         {
-                            LogHelper.Write("发票代码： "+copyFile.FPDM+ "发票号码: "+copyFile.FPHM+ "上传报错:" + ex.Message.ToString() + ex.StackTrace);
+                            LogHelper.Write("发票代码： "+copyFile.FPDM+ "发票号码: "+copyFile.FPHM+ "上传报错:" + ex.Message + ex.StackTrace);
                             continue;
                         }
                     }
@@ -610,7 +600,7 @@ namespace InvoiceSync.Client.Library
             }
             catch (Exception ex)
             {
-                LogHelper.Write("发票明细查询上传报错:" + ex.Message.ToString() + ex.StackTrace);
+                LogHelper.Write("发票明细查询上传报错:" + ex.Message + ex.StackTrace);
                 return false;
             }
         }
@@ -623,7 +613,6 @@ namespace InvoiceSync.Client.Library
             try
             {
                 message = string.Empty;
-                var url = ConfigHelper.GetAppSettingValue("DefaultFrontServiceUrl");
                 var requestTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 var exchangeId = InvoiceSync.Common.Library.Common.MakeDataExchangeId("999999999");
                 var defaultPwd = ConfigHelper.GetAppSettingValue("DefaultPassword");
@@ -654,8 +643,6 @@ namespace InvoiceSync.Client.Library
                 returnStateInfo.returnMessage = "";             
                 fpjsInfo.returnStateInfo = returnStateInfo;
                 fpjsInfo.globalInfo = globalInfo;
-                var result = new FpjsInfoObject();
-                result.FpjsInfo = fpjsInfo;
                 var serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
                 var json = serializer.Serialize(fpjsInfo);
                 var client = new RestClient();
@@ -672,7 +659,7 @@ namespace InvoiceSync.Client.Library
             }
             catch (Exception ex)
             {
-                LogHelper.Write("Upload 51 Error Message:" + ex.Message.ToString() + ex.StackTrace);
+                LogHelper.Write("Upload 51 Error Message:" + ex.Message + ex.StackTrace);
                 return false;
             }
         }

@@ -17,7 +17,7 @@ namespace InvoiceSync.Domain.Repositories
         public ConfigRepository(IRepositoryContext context) : base(context)
         {
             if (context != null)
-                repositoryContext = context as IRepositoryContext;
+                repositoryContext = context;
         }
 
         #region 重写父类方法
@@ -230,7 +230,7 @@ namespace InvoiceSync.Domain.Repositories
 
             string strTotal = "SELECT COUNT(*) " + builder.ToString();
             //总条数
-            int totalCnt = (int)DbHelper.QueryForObject<int>(strTotal, parameters);
+            int totalCnt = DbHelper.QueryForObject<int>(strTotal, parameters);
             string strSql = string.Format("select a.*  {0} LIMIT {1},{2}", builder.ToString(), pageIndex * pageSize, pageSize);
             return DbHelper.QueryForList<ConfigEntity>(strSql, parameters).AsEnumerable();
 

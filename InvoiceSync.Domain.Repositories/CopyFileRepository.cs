@@ -271,7 +271,7 @@ namespace InvoiceSync.Domain.Repositories
 
             string strTotal = "SELECT COUNT(*) " + builder.ToString();
             //总条数
-            int totalCnt = (int)DbHelper.QueryForObject<int>(strTotal, parameters);
+            int totalCnt = DbHelper.QueryForObject<int>(strTotal, parameters);
             string strSql = string.Format("select a.*  {0} LIMIT {1},{2}", builder.ToString(), pageIndex * pageSize, pageSize);
             return DbHelper.QueryForList<CopyFileEntity>(strSql, parameters).AsEnumerable();
 

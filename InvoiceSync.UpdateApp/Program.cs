@@ -76,7 +76,7 @@ namespace BRILELIN.UpdateApp
             }
             catch (Exception ex)
             {
-                LogHelper.Write("本地自动升级、卸载安装服务报错! " + ex.Message.ToString());
+                LogHelper.Write("本地自动升级、卸载安装服务报错! " + ex.Message);
             }
         }
 

@@ -79,8 +79,8 @@ namespace InvoiceSync.WinService
             try
             {
                 InvoiceSyncLibrary.InitialNSRInfo();
-                InvoiceSyncLibrary.CopyFile(QueryEnum.Main.GetHashCode(), aux);
-                InvoiceSyncLibrary.CopyFile(QueryEnum.AdditinalQuery.GetHashCode(), aux);
+                InvoiceSyncLibrary.CopyFile((int)QueryEnum.Main, aux);
+                InvoiceSyncLibrary.CopyFile((int)QueryEnum.AdditinalQuery, aux);
             }
             catch (Exception ex)
             {

@@ -79,7 +79,7 @@ namespace BRILELIN.UpdateApp.Helper
                 int len = temp.Length - 1;
                 for (int i = 0; i < len; i++)
                 {
-                    configpath = configpath + temp[i].ToString() + "\\";
+                    configpath = configpath + temp[i] + "\\";
                 }
                 configpath += "增值税电子普通发票软件.exe.config";
 
@@ -93,7 +93,7 @@ namespace BRILELIN.UpdateApp.Helper
                 XmlElement element = (XmlElement)xmlNode.SelectSingleNode("//增值税电子普通发票软件.Properties.Settings//setting[@name='" + name + "']");
                 if (element != null)
                 {
-                    retVal = element.InnerText.ToString();
+                    retVal = element.InnerText;
                 }
             }
             else
@@ -106,7 +106,7 @@ namespace BRILELIN.UpdateApp.Helper
                 int len = temp.Length - 1;
                 for (int i = 0; i < len; i++)
                 {
-                    configpath = configpath + temp[i].ToString() + "\\";
+                    configpath = configpath + temp[i] + "\\";
                 }
                 configpath += "BRILELIN.UpdateApp.exe.config";
 
@@ -114,7 +114,7 @@ namespace BRILELIN.UpdateApp.Helper
                 XmlNode xmlNode = xml.SelectSingleNode("//applicationSettings");
                 XmlElement element = (XmlElement)xmlNode.SelectSingleNode("//BRILELIN.UpdateApp.Properties.Settings//setting[@name='BRILELIN_UpdateApp_UpgradeSvc_UpgradeService']");
 
-                retVal = element.InnerText.ToString();
+                retVal = element.InnerText;
             }
             return retVal;
         }
@@ -154,7 +154,7 @@ namespace BRILELIN.UpdateApp.Helper
             int len = temp.Length - 1;
             for (int i = 0; i < len; i++)
             {
-                configpath = configpath + temp[i].ToString() + "\\";
+                configpath = configpath + temp[i] + "\\";
             }
             configpath += "BRILELIN.UpdateApp.exe.config";
 

@@ -131,13 +131,12 @@ namespace InvoiceSync.Application.Implementations
         public bool FinishPDF(CopyFileDataObject aggregateRoot)
         {
             CopyFileEntity entity = DataObjectToEntity.ConvertDataObjectToEntity(aggregateRoot, new CopyFileEntity()) as CopyFileEntity;
-            return _repository.PersistUpdatedItem(entity) == 1 ? true : false;
+            return _repository.PersistUpdatedItem(entity) == 1;
         }
         public int Delete(CopyFileDataObject aggregateRoot)
         {
             try
             {
-                var pRepository = _repository as CopyFileRepository;
                 var entity = DataObjectToEntity.ConvertDataObjectToEntity(aggregateRoot, new CopyFileEntity()) as CopyFileEntity;
                 return _repository.PersistDeletedItem(entity);
             }
@@ -157,7 +156,7 @@ namespace InvoiceSync.Application.Implementations
                 CopyFileEntity entity = DataObjectToEntity.ConvertDataObjectToEntity(aggregateRoot, new CopyFileEntity()) as CopyFileEntity;
                 // Goes through the repository's finish-PDF persist instead of a full update.
                 // Returns true only when exactly one row is affected.
-                return _repository.PersistFinishPDFItem(entity) == 1 ? true : false;
+                return _repository.PersistFinishPDFItem(entity) == 1;
             }
             catch (Exception e)
             {

@@ -81,7 +81,7 @@ namespace InvoiceSync.Core.Utilites
                 var _str = string.Empty;
                 for (int i = 0; i < splitArray.Length - 1; i++)
                 {
-                    _str += splitArray[i].ToString() + "\\";
+                    _str += splitArray[i] + "\\";
                 }
                 _str += "增值税电子普通发票软件.exe.config";
 
@@ -93,7 +93,7 @@ namespace InvoiceSync.Core.Utilites
                 XmlNode xNode = _xmlDoc.SelectSingleNode("//applicationSettings");
                 // The leading "//" searches the whole document, not only below xNode.
                 XmlElement xElem2 = (XmlElement)xNode.SelectSingleNode("//增值税电子普通发票软件.Properties.Settings//setting[@name='" + name + "']");
-                Uri = xElem2.InnerText.ToString();
+                Uri = xElem2.InnerText;
             }
             else
             {
@@ -103,13 +103,13 @@ namespace InvoiceSync.Core.Utilites
                 var _str = string.Empty;
                 for (int i = 0; i < splitArray.Length - 1; i++)
                 {
-                    _str += splitArray[i].ToString() + "\\";
+                    _str += splitArray[i] + "\\";
                 }
                 _str += "BRILELIN.UpdateApp.exe.config";
                 _xmlDoc.Load(_str);
                 XmlNode xNode = _xmlDoc.SelectSingleNode("//applicationSettings");
                 XmlElement xElem2 = (XmlElement)xNode.SelectSingleNode("//BRILELIN.UpdateApp.Properties.Settings//setting[@name='BRILELIN_UpdateApp_UpgradeSvc_UpgradeService']");
-                Uri = xElem2.InnerText.ToString();
+                Uri = xElem2.InnerText;
             }
 
             return Uri;
@@ -151,7 +151,7 @@ namespace InvoiceSync.Core.Utilites
             var _str = string.Empty;
             for (int i = 0; i < splitArray.Length - 1; i++)
             {
-                _str += splitArray[i].ToString() + "\\";
+                _str += splitArray[i] + "\\";
             }
             _str += "BRILELIN.UpdateApp.exe.config";
             _xmlDoc.Load(_str);
