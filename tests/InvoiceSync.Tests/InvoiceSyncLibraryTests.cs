@@ -9,7 +9,7 @@ using Xunit;
 namespace InvoiceSync.Tests
 {
     /// <summary>
-    /// Jobs 4 to 6 through InvoiceSyncLibrary as the service calls it, with the device stand-in
+    /// Taxpayer registration, invoice query and upload through InvoiceSyncLibrary as the service calls it, with the device stand-in
     /// answering from files in the taxpayer's folder and the platform stand-in on 127.0.0.1.
     /// </summary>
     [Collection("Database")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace InvoiceSync.Tests
 {
     /// <summary>
-    /// Jobs 1 and 7 as the service runs them: the database version check and upgrade scripts of
+    /// The database and update checks as the service runs them: the version check and upgrade scripts of
     /// the service's own assembly, and the update check and download against the upgrade stand-in.
     /// </summary>
     [Collection("Database")]
