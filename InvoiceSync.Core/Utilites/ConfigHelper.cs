@@ -78,18 +78,18 @@ namespace InvoiceSync.Core.Utilites
                 // backslash. For example, C:\App\Tool.exe.config becomes C:\App\ so a sibling file
                 // name can be appended.
                 var splitArray = curconfigPath.Split('\\');
-                var _str = string.Empty;
+                var configPath = string.Empty;
                 for (int i = 0; i < splitArray.Length - 1; i++)
                 {
-                    _str += splitArray[i] + "\\";
+                    configPath += splitArray[i] + "\\";
                 }
-                _str += "增值税电子普通发票软件.exe.config";
+                configPath += "增值税电子普通发票软件.exe.config";
 
                 _xmlDoc = new XmlDocument();
                 // With no resolver, DTDs and external entities are not fetched while the file is
                 // loaded.
                 _xmlDoc.XmlResolver = null;
-                _xmlDoc.Load(_str);
+                _xmlDoc.Load(configPath);
                 XmlNode xNode = _xmlDoc.SelectSingleNode("//applicationSettings");
                 // The leading "//" searches the whole document, not only below xNode.
                 XmlElement xElem2 = (XmlElement)xNode.SelectSingleNode("//增值税电子普通发票软件.Properties.Settings//setting[@name='" + name + "']");
@@ -100,13 +100,13 @@ namespace InvoiceSync.Core.Utilites
                 _xmlDoc = new XmlDocument();
                 _xmlDoc.XmlResolver = null;
                 var splitArray = curconfigPath.Split('\\');
-                var _str = string.Empty;
+                var configPath = string.Empty;
                 for (int i = 0; i < splitArray.Length - 1; i++)
                 {
-                    _str += splitArray[i] + "\\";
+                    configPath += splitArray[i] + "\\";
                 }
-                _str += "BRILELIN.UpdateApp.exe.config";
-                _xmlDoc.Load(_str);
+                configPath += "BRILELIN.UpdateApp.exe.config";
+                _xmlDoc.Load(configPath);
                 XmlNode xNode = _xmlDoc.SelectSingleNode("//applicationSettings");
                 XmlElement xElem2 = (XmlElement)xNode.SelectSingleNode("//BRILELIN.UpdateApp.Properties.Settings//setting[@name='BRILELIN_UpdateApp_UpgradeSvc_UpgradeService']");
                 Uri = xElem2.InnerText;
@@ -148,13 +148,13 @@ namespace InvoiceSync.Core.Utilites
             _xmlDoc = new XmlDocument();
             _xmlDoc.XmlResolver = null;
             var splitArray = curconfigPath.Split('\\');
-            var _str = string.Empty;
+            var configPath = string.Empty;
             for (int i = 0; i < splitArray.Length - 1; i++)
             {
-                _str += splitArray[i] + "\\";
+                configPath += splitArray[i] + "\\";
             }
-            _str += "BRILELIN.UpdateApp.exe.config";
-            _xmlDoc.Load(_str);
+            configPath += "BRILELIN.UpdateApp.exe.config";
+            _xmlDoc.Load(configPath);
 
 
             XmlNode xNode2 = _xmlDoc.SelectSingleNode("//applicationSettings");
@@ -163,7 +163,7 @@ namespace InvoiceSync.Core.Utilites
             {
                 xElem3.InnerText = content;
             }
-            _xmlDoc.Save(_str);
+            _xmlDoc.Save(configPath);
 
         }
 
